@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using Zentevik.Obtedex.TherapyDataContainers.DataParsing.Interfaces;
+using Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common;
+using System.Linq;
+
+namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
+{
+    [XmlRoot("formats")]
+    public class FormatConfiguration
+    {
+        [XmlElement("format")]
+        public List<Format> formats;
+
+        /// <summary>
+        /// Returns null for an unknown id instead of throwing.
+        /// </summary>
+        public Format this[uint id]
+        {
+            get
+            {
+                return GetFormatById(id);
+            }
+        }
+
+        public Format GetFormatById (uint id)
+        {
+            { foreach (Format format in formats)
+                {
+                    if (format.ID == id)
+                    {
+                        return format;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Walks the payload record by record; unknown formats in dictionary packets are skipped
+        /// and flagged rather than failing the packet.
+        /// </summary>
+        public ParsePacketResult ParsePacket(IFormatParsable packet)
+        {
+            List<DataRecord> recordsList = new List<DataRecord>();
+
+            DataEnumerator packetDataEnumerator = new DataEnumerator(packet.RawUDFData, packet.PayloadStart, packet.PayloadLength);
+
+            bool hasUnparsedData = false;
+
+            while (packetDataEnumerator.MoveNext())
+            {
+                uint FormatId = packet.GetFormatId(packetDataEnumerator.CurrentPosition);
+
+                var format = this[FormatId];
+
+                uint formatSize;
+                // Dictionary packets supply their own record size, so a missing format is not an
+                // error for them.
+                if (packet is IDictionaryPacket)
+                {
+                    formatSize = ((IDictionaryPacket)packet).GetEventDictionarySize(FormatId);
+                }
+                else
+                {
+                    if (format == null)
+                        throw new BitArgumentParserException("Unable to find a configuration for Format/Event Code " + FormatId);
+
+                    // Size excludes skipped bytes, so they are added to get the bytes consumed.
+                    formatSize = format.Size + Convert.ToUInt16(format.skippedBytes.Count);
+
+                    if (formatSize > packet.PayloadLength)
+                        throw new BitArgumentParserException(string.Format("Unable to parse packet. Format configuration {0} for packet type {1} has more bytes defined than payload length.", format.ID, packet.GetType()));
+                }
+
+                if (format == null)
+                {
+                    // Skips the record's bytes so the loop can continue at the next record.
+                    packetDataEnumerator.TryMove((int)formatSize);
+                    hasUnparsedData = true;
+                }
+                else
+                {
+                    List<byte> sizeOfBytes = new List<byte>();
+
+                    // The first byte is the current enumerator position; skip index 0 is handled
+                    // here because the loop below starts at 1.
+                    bool dataFormatSkippedFirstByte = format.skippedBytes.Contains(0);
+
+                    if (!dataFormatSkippedFirstByte)
+                        sizeOfBytes.Add(packetDataEnumerator.CurrentByte);
+
+
+                    // Runs through the last index of the record; with index 0 skipped, formatSize
+                    // more bytes are advanced so the count still covers the whole record.
+                    for (var i = 1; i <= ((dataFormatSkippedFirstByte) ? formatSize : (long)formatSize - 1); i++)
+                    {
+                        if (!format.skippedBytes.Contains(i))
+                            sizeOfBytes.Add(packetDataEnumerator.TryGetNext());
+                        else
+                            packetDataEnumerator.TryMoveNext(); ;
+                    }
+
+                    if (!(packet is IDictionaryPacket))
+                    {
+                        // Non-dictionary packets hold one record; any remaining payload is skipped
+                        // and reported as unread.
+                        if (formatSize < packet.PayloadLength)
+                        {
+                            packetDataEnumerator.TryMove((int)(packet.PayloadLength - formatSize));
+                            hasUnparsedData = true;
+                        }
+                    }
+
+                    DataRecord result = new DataRecord(FormatId, format.ProcessArguments(sizeOfBytes));
+
+                    recordsList.Add(result);
+                }
+            }
+            ParsePacketResult parseResult = new ParsePacketResult();
+            parseResult.HasUnparsedData = hasUnparsedData;
+            parseResult.DataRecords = recordsList;
+            return parseResult;
+        }
+
+        public struct ParsePacketResult
+        {
+            public bool HasUnparsedData;
+            public List<DataRecord> DataRecords;
+        }
+    }
+}

@@ -7,13 +7,11 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
     public class DataEnumerator
     {
         private readonly byte[] data;
-        private readonly int start;
         private readonly int end;
 
         public DataEnumerator(byte[] data, int start, int length)
         {
             this.data = data;
-            this.start = start;
             end = start + length;
             CurrentPosition = start - 1;
         }
@@ -37,7 +35,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common
         public bool MoveNext()
         {
             CurrentPosition++;
-            return CurrentPosition >= start && CurrentPosition < end;
+            return CurrentPosition < end;
         }
 
         /// <summary>

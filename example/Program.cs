@@ -28,11 +28,11 @@ namespace Example
     }
 
     /// <summary>
-    /// A caller's dictionary packet, knowing how many bytes follow each event code.
+    /// A caller's dictionary packet, knowing the length of each event code's record.
     /// </summary>
     public class DictionaryPacket : Packet, IDictionaryPacket
     {
-        private static readonly Dictionary<uint, uint> Sizes = new Dictionary<uint, uint> { { 16, 2 }, { 32, 1 } };
+        private static readonly Dictionary<uint, uint> Sizes = new Dictionary<uint, uint> { { 16, 3 }, { 32, 2 } };
 
         public DictionaryPacket(params byte[] data)
             : base(data) { }

@@ -76,8 +76,8 @@ namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
 
                 if (format == null)
                 {
-                    // Skips the record's bytes so the loop can continue at the next record.
-                    packetDataEnumerator.TryMove((int)formatSize);
+                    // Moves to the record's last byte so the loop's MoveNext lands on the next record.
+                    packetDataEnumerator.TryMove((int)formatSize - 1);
                     hasUnparsedData = true;
                 }
                 else
@@ -92,9 +92,8 @@ namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
                         sizeOfBytes.Add(packetDataEnumerator.CurrentByte);
 
 
-                    // Runs through the last index of the record; with index 0 skipped, formatSize
-                    // more bytes are advanced so the count still covers the whole record.
-                    for (var i = 1; i <= ((dataFormatSkippedFirstByte) ? formatSize : (long)formatSize - 1); i++)
+                    // Runs through the last index of the record, whether or not index 0 is skipped.
+                    for (var i = 1; i <= (long)formatSize - 1; i++)
                     {
                         if (!format.skippedBytes.Contains(i))
                             sizeOfBytes.Add(packetDataEnumerator.TryGetNext());

@@ -34,7 +34,7 @@ namespace BitArgumentParser.Tests
         public void ParsesDictionaryPacketSkippingUnknownCodes()
         {
             byte[] data = { 0x02, 0x11, 0x0C, 0x09, 0x01, 0x02, 0x03, 0x02, 0x22, 0x08 };
-            Dictionary<uint, uint> sizes = new Dictionary<uint, uint> { { 2, 2 }, { 9, 3 } };
+            Dictionary<uint, uint> sizes = new Dictionary<uint, uint> { { 2, 3 }, { 9, 4 } };
 
             FormatConfiguration.ParsePacketResult result = TestFormats.Load().ParsePacket(new TestDictionaryPacket(data, sizes));
 

@@ -70,7 +70,7 @@ namespace BitArgumentParser.Tests
     }
 
     /// <summary>
-    /// A caller's dictionary packet, with the bytes that follow each event code.
+    /// A caller's dictionary packet, with the length of each event code's record.
     /// </summary>
     public class TestDictionaryPacket : TestPacket, IDictionaryPacket
     {

@@ -6,7 +6,7 @@ namespace Zentevik.Obtedex.TherapyDataContainers.DataParsing.Interfaces
     public interface IDictionaryPacket : IFormatParsable
     {
         /// <summary>
-        /// How many bytes follow the event code's byte in a record of that code.
+        /// How many bytes a record of that code takes, its event code's byte included.
         /// </summary>
         uint GetEventDictionarySize(uint eventCode);
     }

@@ -1,7 +1,6 @@
 using Zentevik.Obtedex.TherapyDataContainers.DataParsing.Common;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -28,8 +27,6 @@ namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
         public List<byte> GetValueForArgument(List<byte> data)
         {
             Dictionary<uint, ByteDefinition> indexesToMask = new Dictionary<uint, ByteDefinition>();
-
-            indexesToMask = new Dictionary<uint, ByteDefinition>();
             foreach (ByteDefinition bdef in ByteDefinitions)
             {
                 // Dictionary.Add throws on a duplicate ordinal, so each ordinal may appear only
@@ -46,8 +43,7 @@ namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
             {
                 if (indexesToMask.ContainsKey(i))
                 {
-                    if (!startedProcessing)
-                        startedProcessing = true;
+                    startedProcessing = true;
                     ByteDefinition bdef = indexesToMask[i];
 
                     // Only the first byte of each mask is used; longer hexBinary masks are ignored
@@ -66,7 +62,7 @@ namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
             // Reversed around the shift so the list is shifted with its last byte first, then
             // restored to packet order.
             bytes.Reverse();
-            bytes = ByteManipulator.ShiftByteListRight(bytes, shift).Cast<byte>().ToList();
+            bytes = ByteManipulator.ShiftByteListRight(bytes, shift);
 
             bytes.Reverse();
 

@@ -8,16 +8,12 @@ namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
     public class ByteDefinition
     {
         [XmlAttribute("ordinal")]
-        public uint Ordinal = new uint();
+        public uint Ordinal;
 
         /// <summary>
         /// Read from XML as hex, so mask="F0" gives a single byte 0xF0.
         /// </summary>
         [XmlAttribute("mask", DataType = "hexBinary")]
         public byte[] BitMask;
-
-        public ByteDefinition()
-        {
-        }
     }
 }

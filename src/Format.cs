@@ -44,12 +44,11 @@ namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
         /// </summary>
         public Argument GetArgumentByName(string name)
         {
-            { foreach (Argument argument in Arguments)
+            foreach (Argument argument in Arguments)
+            {
+                if (argument.name == name)
                 {
-                    if (argument.name == name)
-                    {
-                        return argument;
-                    }
+                    return argument;
                 }
             }
             return null;

@@ -24,14 +24,13 @@ namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
             }
         }
 
-        public Format GetFormatById (uint id)
+        public Format GetFormatById(uint id)
         {
-            { foreach (Format format in formats)
+            foreach (Format format in formats)
+            {
+                if (format.ID == id)
                 {
-                    if (format.ID == id)
-                    {
-                        return format;
-                    }
+                    return format;
                 }
             }
             return null;

@@ -88,7 +88,6 @@ namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
             int matchSection5 = BitVector32.CreateMask(matchSection4);
             int matchSection6 = BitVector32.CreateMask(matchSection5);
             int matchSection7 = BitVector32.CreateMask(matchSection6);
-            int matchSection8 = BitVector32.CreateMask(matchSection7);
             switch (leftMostOnBit >> shiftValue)
             {
                 case 1:

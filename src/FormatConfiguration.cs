@@ -50,21 +50,21 @@ namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
 
             while (packetDataEnumerator.MoveNext())
             {
-                uint FormatId = packet.GetFormatId(packetDataEnumerator.CurrentPosition);
+                uint formatId = packet.GetFormatId(packetDataEnumerator.CurrentPosition);
 
-                var format = this[FormatId];
+                var format = this[formatId];
 
                 uint formatSize;
                 // Dictionary packets supply their own record size, so a missing format is not an
                 // error for them.
                 if (packet is IDictionaryPacket)
                 {
-                    formatSize = ((IDictionaryPacket)packet).GetEventDictionarySize(FormatId);
+                    formatSize = ((IDictionaryPacket)packet).GetEventDictionarySize(formatId);
                 }
                 else
                 {
                     if (format == null)
-                        throw new BitArgumentParserException("Unable to find a configuration for Format/Event Code " + FormatId);
+                        throw new BitArgumentParserException("Unable to find a configuration for Format/Event Code " + formatId);
 
                     // Size excludes skipped bytes, so they are added to get the bytes consumed.
                     formatSize = format.Size + Convert.ToUInt16(format.skippedBytes.Count);
@@ -81,23 +81,23 @@ namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
                 }
                 else
                 {
-                    List<byte> sizeOfBytes = new List<byte>();
+                    List<byte> recordBytes = new List<byte>();
 
                     // The first byte is the current enumerator position; skip index 0 is handled
                     // here because the loop below starts at 1.
                     bool dataFormatSkippedFirstByte = format.skippedBytes.Contains(0);
 
                     if (!dataFormatSkippedFirstByte)
-                        sizeOfBytes.Add(packetDataEnumerator.CurrentByte);
+                        recordBytes.Add(packetDataEnumerator.CurrentByte);
 
 
                     // Runs through the last index of the record, whether or not index 0 is skipped.
-                    for (var i = 1; i <= (long)formatSize - 1; i++)
+                    for (var i = 1; i < formatSize; i++)
                     {
                         if (!format.skippedBytes.Contains(i))
-                            sizeOfBytes.Add(packetDataEnumerator.TryGetNext());
+                            recordBytes.Add(packetDataEnumerator.TryGetNext());
                         else
-                            packetDataEnumerator.TryMoveNext(); ;
+                            packetDataEnumerator.TryMoveNext();
                     }
 
                     if (!(packet is IDictionaryPacket))
@@ -111,7 +111,7 @@ namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
                         }
                     }
 
-                    DataRecord result = new DataRecord(FormatId, format.ProcessArguments(sizeOfBytes));
+                    DataRecord result = new DataRecord(formatId, format.ProcessArguments(recordBytes));
 
                     recordsList.Add(result);
                 }

@@ -13,7 +13,6 @@ namespace Zentevik.Obtedex.TherapyParsing.BitArgumentParser
 
 
         [XmlAttribute("minReturnedBytes")]
-
         public int MinReturnedBytes;
 
         [XmlElement("byte")]
